@@ -1,0 +1,364 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using System.Diagnostics;
+using Aspose.Pdf.Text;
+using System.Text;
+using Microsoft.Win32;
+using Aspose.Words;
+
+
+namespace DOCXMigrator
+{
+    public partial class MainWindow : Form
+    {
+        public void ReadFolderStructure(int num, int iSavingType, Aspose.Email.Storage.Pst.FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder)
+        {
+            try
+            {
+                Aspose.Email.Mapi.MapiMessage objMapiMessage = null;
+                StreamReader objStreamReader = null;
+                string strFileName = string.Empty;
+                int iIndex = strTreePath.LastIndexOf('\\');
+                if (iIndex != -1)
+                {
+                    strFileName = strTreePath.ToString().Substring(iIndex + 1);
+                    iIndex = strFileName.ToString().LastIndexOf('.');
+                    if (iIndex != -1)
+                        strFileName = strFileName.ToString().Substring(0, iIndex);
+                } // if (iIndex != -1)
+
+                SetProgress(num);
+
+                if (iSavingType == 0) //PDF File Type
+                {
+                    string strPDFSavingPath = folderPath + "\\" + strFileName + ".pdf";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    savePdfDocument.Save(strPDFSavingPath, Aspose.Pdf.SaveFormat.Pdf);
+                }
+                else if (iSavingType == 1) //RTF File Type
+                {
+                    string strRTFSavingPath = folderPath + "\\" + strFileName + ".rtf";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    savePdfDocument.Save(strRTFSavingPath, Aspose.Pdf.SaveFormat.Html);
+                }
+                else if (iSavingType == 2) //Excel File Type
+                {
+                    string strExcelSavingPath = folderPath + "\\" + strFileName + ".xls";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    MemoryStream theStream = new MemoryStream();
+                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                    savWordDocument.Save(strExcelSavingPath, Aspose.Words.SaveFormat.Text);
+                }
+                else if (iSavingType == 3) //PPT File Type
+                {
+                    string strPPTSavingPath = folderPath + "\\" + strFileName + ".pptx";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    MemoryStream theStream = new MemoryStream();
+                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                    savWordDocument.Save(strPPTSavingPath, Aspose.Words.SaveFormat.Rtf);
+                }
+                else if (iSavingType == 4) //EML File Type
+                {
+                    string strTxtFile = folderPath + "\\" + strFileName + ".pptx";
+                    try
+                    {
+                        Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                        if (m_IsWatermarkEnabled)
+                            WatermarkingPDF(savePdfDocument, "Watermark Text");
+                        MemoryStream theStream = new MemoryStream();
+                        savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                        Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                        savWordDocument.Save(strTxtFile, Aspose.Words.SaveFormat.Rtf);
+                    } // try {
+                    catch (Exception) { } // catch
+
+                    if (System.IO.File.Exists(strTxtFile))
+                    {
+                        objStreamReader = new System.IO.StreamReader(strTxtFile, System.Text.Encoding.UTF8);
+
+                        Aspose.Email.MailMessage objMailMessage = Aspose.Email.MailMessage.Load("Template.msg");
+                        objMapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(objMailMessage);
+                        objMapiMessage.BodyRtf = objStreamReader.ReadToEnd();
+                        objMapiMessage.Subject = strFileName;
+                        objMapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
+                        objStreamReader.Close();
+
+                        string strRndFilePath = folderPath + "\\" + num.ToString() + ".rtf";
+                        objMapiMessage.Save(strRndFilePath);
+
+                        if (System.IO.File.Exists(strRndFilePath))
+                        {
+                            Aspose.Email.MailMessage objMessage = Aspose.Email.MailMessage.Load(strRndFilePath);
+                            objMessage.Date = System.DateTime.Now;
+                            objMessage.From = m_Email.Text;
+
+                            string strOutlookPath = folderPath + "\\" + strFileName + ".eml";
+                            objMessage.Save(strOutlookPath, Aspose.Email.SaveOptions.DefaultEml);
+                        }
+
+                        try
+                        {
+                            System.IO.File.Delete(strTxtFile);
+                            System.IO.File.Delete(strRndFilePath);
+                        }
+                        catch (Exception ex) { }
+                    } // if (System.IO.File.Exists(strTxtFile))
+                } // if (iSavingType == 4) //EML File Type
+                else if (iSavingType == 5) //MSG File Type
+                {
+                    string strTxtFile = folderPath + "\\" + strFileName + ".pptx";
+                    try
+                    {
+                        Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                        if (m_IsWatermarkEnabled)
+                            WatermarkingPDF(savePdfDocument, "Watermark Text");
+                        MemoryStream theStream = new MemoryStream();
+                        savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                        Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                        savWordDocument.Save(strTxtFile, Aspose.Words.SaveFormat.Rtf);
+                    } // try {
+                    catch (Exception) { } // catch
+
+                    if (System.IO.File.Exists(strTxtFile))
+                    {
+                        objStreamReader = new System.IO.StreamReader(strTxtFile, System.Text.Encoding.UTF8);
+
+                        Aspose.Email.MailMessage objMailMessage = Aspose.Email.MailMessage.Load("Template.msg");
+                        objMapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(objMailMessage);
+                        objMapiMessage.BodyRtf = objStreamReader.ReadToEnd();
+                        objMapiMessage.Subject = strFileName;
+                        objMapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
+                        objStreamReader.Close();
+
+                        string strRndFilePath = folderPath + "\\" + num.ToString() + ".rtf";
+                        objMapiMessage.Save(strRndFilePath);
+
+                        if (System.IO.File.Exists(strRndFilePath))
+                        {
+                            Aspose.Email.MailMessage objMessage = Aspose.Email.MailMessage.Load(strRndFilePath);
+                            objMessage.Date = System.DateTime.Now;
+                            objMessage.From = m_Email.Text;
+
+                            string strOutlookPath = folderPath + "\\" + strFileName + ".msg";
+                            objMessage.Save(strOutlookPath, Aspose.Email.SaveOptions.DefaultMsgUnicode);
+                        }
+
+                        try
+                        {
+                            System.IO.File.Delete(strTxtFile);
+                            System.IO.File.Delete(strRndFilePath);
+                        }
+                        catch (Exception ex) { }
+                    } // if (System.IO.File.Exists(strTxtFile))
+                } // if (iSavingType == 5) //MSG File Type
+                else if (iSavingType == 6) //MailBox File Type
+                {
+                    string strTxtFile = folderPath + "\\" + strFileName + ".pptx";
+                    try
+                    {
+                        Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                        if (m_IsWatermarkEnabled)
+                            WatermarkingPDF(savePdfDocument, "Watermark Text");
+                        MemoryStream theStream = new MemoryStream();
+                        savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                        Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                        savWordDocument.Save(strTxtFile, Aspose.Words.SaveFormat.Rtf);
+                    } // try {
+                    catch (Exception) { } // catch
+
+                    if (System.IO.File.Exists(strTxtFile))
+                    {
+                        objStreamReader = new System.IO.StreamReader(strTxtFile, System.Text.Encoding.UTF8);
+
+                        Aspose.Email.MailMessage objMailMessage = Aspose.Email.MailMessage.Load("Template.msg");
+                        objMapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(objMailMessage);
+                        objMapiMessage.BodyRtf = objStreamReader.ReadToEnd();
+                        objMapiMessage.Subject = strFileName;
+                        objMapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
+                        objStreamReader.Close();
+
+                        string strRndFilePath = folderPath + "\\" + num.ToString() + ".rtf";
+                        objMapiMessage.Save(strRndFilePath);
+
+                        if (System.IO.File.Exists(strRndFilePath))
+                        {
+                            Aspose.Email.MailMessage objMessage = Aspose.Email.MailMessage.Load(strRndFilePath);
+                            objMessage.Date = System.DateTime.Now;
+                            objMessage.From = m_Email.Text;
+                            Aspose.Email.Mapi.MapiMessage objMapiMessageNew = Aspose.Email.Mapi.MapiMessage.FromMailMessage(objMessage);
+                            string strMessageAdded = folderInfo_Write.AddMessage(objMapiMessageNew);
+                        }
+
+                        try
+                        {
+                            System.IO.File.Delete(strTxtFile);
+                            System.IO.File.Delete(strRndFilePath);
+                        }
+                        catch (Exception ex) { }
+                    } // if (System.IO.File.Exists(strTxtFile))
+                } // if (iSavingType == 6) //MailBox File Type
+                else if (iSavingType == 7) //HTML File Type
+                {
+                    string strHTMLSavingPath = folderPath + "\\" + strFileName + ".html";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    savePdfDocument.Save(strHTMLSavingPath, Aspose.Pdf.SaveFormat.Xps);
+                }
+                else if (iSavingType == 8) //Text File Type
+                {
+                    string strTXTSavingPath = folderPath + "\\" + strFileName + ".txt";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    System.IO.MemoryStream theStream = new System.IO.MemoryStream();
+                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                    savWordDocument.Save(strTXTSavingPath, Aspose.Words.SaveFormat.Mhtml);
+                }
+                else if (iSavingType == 9) //Image-EMF File Type
+                {
+                    string strImageSavingPath = folderPath + "\\" + strFileName + ".emf";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.Devices.Resolution resolution = new Aspose.Pdf.Devices.Resolution(300);
+                    Aspose.Pdf.Devices.EmfDevice emfDevice = new Aspose.Pdf.Devices.EmfDevice(resolution);
+                    ConvertPDFtoImage(emfDevice, "EMF", savePdfDocument, folderPath, strFileName);
+                }
+                else if (iSavingType == 10) //MHT File Type
+                {
+                    string strMHTSavingPath = folderPath + "\\" + strFileName + ".mht";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    savePdfDocument.Save(strMHTSavingPath, Aspose.Pdf.SaveFormat.Epub);
+                }
+                else if (iSavingType == 11) //HWP File Type
+                {
+                    string strHWPSavingPath = folderPath + "\\" + strFileName + ".hwp";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    System.IO.MemoryStream theStream = new System.IO.MemoryStream();
+                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                    savWordDocument.Save(strHWPSavingPath, Aspose.Words.SaveFormat.OpenXps);
+                }
+
+                else if (iSavingType == 12) //Image-JPEG File Type
+                {
+                    string strImageNewSavingPath = folderPath + "\\" + strFileName + ".jpeg";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.Devices.Resolution resolution = new Aspose.Pdf.Devices.Resolution(300);
+                    Aspose.Pdf.Devices.JpegDevice Jpeg = new Aspose.Pdf.Devices.JpegDevice(resolution);
+                    ConvertPDFtoImage(Jpeg, "Jpeg", savePdfDocument, folderPath, strFileName);
+                }
+                else if (iSavingType == 13) //Image-GIF File Type
+                {
+                    string strGIFSavingPath = folderPath + "\\" + strFileName + ".gif";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.Devices.Resolution resolution = new Aspose.Pdf.Devices.Resolution(300);
+                    Aspose.Pdf.Devices.GifDevice Jpeg = new Aspose.Pdf.Devices.GifDevice(resolution);
+                    ConvertPDFtoImage(Jpeg, "Gif", savePdfDocument, folderPath, strFileName);
+                }
+                else if (iSavingType == 14) //Image-Bmp File Type
+                {
+                    string strBmpSavingPath = folderPath + "\\" + strFileName + ".bmp";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.Devices.Resolution resolution = new Aspose.Pdf.Devices.Resolution(300);
+                    Aspose.Pdf.Devices.BmpDevice Bmp = new Aspose.Pdf.Devices.BmpDevice(resolution);
+                    ConvertPDFtoImage(Bmp, "Bmp", savePdfDocument, folderPath, strFileName);
+                }
+                else if (iSavingType == 15) //Image-Png File Type
+                {
+                    string strPngSavingPath = folderPath + "\\" + strFileName + ".png";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.Devices.Resolution resolution = new Aspose.Pdf.Devices.Resolution(300);
+                    Aspose.Pdf.Devices.PngDevice Png = new Aspose.Pdf.Devices.PngDevice(resolution);
+                    ConvertPDFtoImage(Png, "Png", savePdfDocument, folderPath, strFileName);
+                }
+
+                else if (iSavingType == 16) //Image-Tiff File Type
+                {
+                    string strTiffSavingPath = folderPath + "\\" + strFileName + ".tiff";
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.Devices.TiffDevice Jpeg = new Aspose.Pdf.Devices.TiffDevice();
+                    Jpeg.Process(savePdfDocument, strTiffSavingPath);
+                }
+                else if (iSavingType == 17) //OCR-Doc File Type
+                {
+                    string strDocSavingPath = folderPath + "\\" + strFileName + ".doc";
+                    if (strDocSavingPath == strTreePath)
+                        return;
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.DocSaveOptions objWord = new Aspose.Pdf.DocSaveOptions();
+                    objWord.Format = Aspose.Pdf.DocSaveOptions.DocFormat.Doc;
+                    objWord.Mode = Aspose.Pdf.DocSaveOptions.RecognitionMode.EnhancedFlow;
+                    savePdfDocument.Save(strDocSavingPath, Aspose.Pdf.SaveFormat.Doc);
+                }
+                else if (iSavingType == 18)//OCR-DOCX File Type
+                {
+                    string strDocxSavingPath = folderPath + "\\" + strFileName + ".docx";
+                    if (strDocxSavingPath == strTreePath)
+                        return;
+                    Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
+                    if (m_IsWatermarkEnabled)
+                        WatermarkingPDF(savePdfDocument, "Watermark Text");
+                    Aspose.Pdf.DocSaveOptions objWord = new Aspose.Pdf.DocSaveOptions();
+                    objWord.Format = Aspose.Pdf.DocSaveOptions.DocFormat.DocX;
+                    objWord.Mode = Aspose.Pdf.DocSaveOptions.RecognitionMode.EnhancedFlow;
+                    savePdfDocument.Save(strDocxSavingPath, Aspose.Pdf.SaveFormat.DocX);
+                }
+            } // try
+            catch (System.Exception)
+            {
+            } // catch System.Exception
+        } // ReadFolderStructure()
+
+        private static void WatermarkingPDF(Aspose.Pdf.Document doc1, string Watermark)
+        {
+            Aspose.Pdf.WatermarkArtifact objWatermark = new Aspose.Pdf.WatermarkArtifact();
+            objWatermark.SetTextAndState(Watermark, new Aspose.Pdf.Text.TextState { FontSize = 50, ForegroundColor = Aspose.Pdf.Color.Blue, Font = Aspose.Pdf.Text.FontRepository.FindFont("Helvetica") });
+            objWatermark.ArtifactHorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
+            objWatermark.ArtifactVerticalAlignment = Aspose.Pdf.VerticalAlignment.Center;
+            objWatermark.Rotation = 40;
+            objWatermark.Opacity = 0.5;
+            objWatermark.IsBackground = true;
+            for (int i = 1; i <= doc1.Pages.Count; i++)
+            {
+                try
+                {
+                    doc1.Pages[i].Artifacts.Add(objWatermark);
+                }
+                catch (Exception ex) { }
+            }
+        } // WatermarkingPDF
+
+    } // partial class MainWindow
+}// namespace DOCXMigrator
