@@ -14,6 +14,49 @@ namespace DOCXMigrator
 {
     public partial class MainWindow : Form
     {
+        private bool m_IsWatermarkEnabled;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void m_Browse_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog objDialog = new FolderBrowserDialog();
+            if (objDialog.ShowDialog(this) == DialogResult.OK)
+                (sender == m_SourceBrowse ? m_SourceFolder : m_DestinationFolder).Text = objDialog.SelectedPath;
+        } // m_Browse_Click()
+
+        private void m_Convert_Click(object sender, EventArgs e)
+        {
+            m_IsWatermarkEnabled = m_Watermark.Checked;
+            int iSavingType = m_SavingType.SelectedIndex;
+            string[] strFiles = Directory.GetFiles(m_SourceFolder.Text, "*.pdf", SearchOption.AllDirectories);
+            m_Progress.Maximum = strFiles.Length;
+            using (Aspose.Email.Storage.Pst.PersonalStorage objStorage = iSavingType == 6 ? Aspose.Email.Storage.Pst.PersonalStorage.Create(
+                m_DestinationFolder.Text + Path.DirectorySeparatorChar + "MailBox.pst", Aspose.Email.Storage.Pst.FileFormatVersion.Unicode) : null)
+            {
+                for (int i = 0; i < strFiles.Length; i++)
+                    ReadFolderStructure(i + 1, iSavingType, objStorage == null ? null : objStorage.RootFolder, m_DestinationFolder.Text, strFiles[i], Path.GetDirectoryName(strFiles[i]));
+            } // using (objStorage)
+        } // m_Convert_Click()
+
+        private void SetProgress(int num)
+        {
+            m_Progress.Value = num;
+            m_Progress.Refresh();
+        } // SetProgress()
+
+        private void ConvertPDFtoImage(Aspose.Pdf.Devices.ImageDevice device, string format, Aspose.Pdf.Document doc, string folderPath, string fileName)
+        {
+            for (int i = 1; i <= doc.Pages.Count; i++)
+            {
+                using (FileStream objStream = new FileStream(folderPath + Path.DirectorySeparatorChar + fileName + "_" + i + "." + format.ToLower(), FileMode.Create))
+                    device.Process(doc.Pages[i], objStream);
+            }
+        } // ConvertPDFtoImage()
+
         public void ReadFolderStructure(int num, int iSavingType, Aspose.Email.Storage.Pst.FolderInfo folderInfo_Write, string folderPath, string strTreePath, string strCurrentFolder)
         {
             try
@@ -21,7 +64,7 @@ namespace DOCXMigrator
                 Aspose.Email.Mapi.MapiMessage objMapiMessage = null;
                 StreamReader objStreamReader = null;
                 string strFileName = string.Empty;
-                int iIndex = strTreePath.LastIndexOf('\\');
+                int iIndex = strTreePath.LastIndexOf(Path.DirectorySeparatorChar);
                 if (iIndex != -1)
                 {
                     strFileName = strTreePath.ToString().Substring(iIndex + 1);
@@ -34,7 +77,7 @@ namespace DOCXMigrator
 
                 if (iSavingType == 0) //PDF File Type
                 {
-                    string strPDFSavingPath = folderPath + "\\" + strFileName + ".pdf";
+                    string strPDFSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".pdf";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -42,7 +85,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 1) //RTF File Type
                 {
-                    string strRTFSavingPath = folderPath + "\\" + strFileName + ".rtf";
+                    string strRTFSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".rtf";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -50,7 +93,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 2) //Excel File Type
                 {
-                    string strExcelSavingPath = folderPath + "\\" + strFileName + ".xls";
+                    string strExcelSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".xls";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -61,7 +104,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 3) //PPT File Type
                 {
-                    string strPPTSavingPath = folderPath + "\\" + strFileName + ".pptx";
+                    string strPPTSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".pptx";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -72,7 +115,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 4) //EML File Type
                 {
-                    string strTxtFile = folderPath + "\\" + strFileName + ".pptx";
+                    string strTxtFile = folderPath + Path.DirectorySeparatorChar + strFileName + ".pptx";
                     try
                     {
                         Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
@@ -96,7 +139,7 @@ namespace DOCXMigrator
                         objMapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
                         objStreamReader.Close();
 
-                        string strRndFilePath = folderPath + "\\" + num.ToString() + ".rtf";
+                        string strRndFilePath = folderPath + Path.DirectorySeparatorChar + num.ToString() + ".rtf";
                         objMapiMessage.Save(strRndFilePath);
 
                         if (System.IO.File.Exists(strRndFilePath))
@@ -105,7 +148,7 @@ namespace DOCXMigrator
                             objMessage.Date = System.DateTime.Now;
                             objMessage.From = m_Email.Text;
 
-                            string strOutlookPath = folderPath + "\\" + strFileName + ".eml";
+                            string strOutlookPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".eml";
                             objMessage.Save(strOutlookPath, Aspose.Email.SaveOptions.DefaultEml);
                         }
 
@@ -119,7 +162,7 @@ namespace DOCXMigrator
                 } // if (iSavingType == 4) //EML File Type
                 else if (iSavingType == 5) //MSG File Type
                 {
-                    string strTxtFile = folderPath + "\\" + strFileName + ".pptx";
+                    string strTxtFile = folderPath + Path.DirectorySeparatorChar + strFileName + ".pptx";
                     try
                     {
                         Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
@@ -143,7 +186,7 @@ namespace DOCXMigrator
                         objMapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
                         objStreamReader.Close();
 
-                        string strRndFilePath = folderPath + "\\" + num.ToString() + ".rtf";
+                        string strRndFilePath = folderPath + Path.DirectorySeparatorChar + num.ToString() + ".rtf";
                         objMapiMessage.Save(strRndFilePath);
 
                         if (System.IO.File.Exists(strRndFilePath))
@@ -152,7 +195,7 @@ namespace DOCXMigrator
                             objMessage.Date = System.DateTime.Now;
                             objMessage.From = m_Email.Text;
 
-                            string strOutlookPath = folderPath + "\\" + strFileName + ".msg";
+                            string strOutlookPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".msg";
                             objMessage.Save(strOutlookPath, Aspose.Email.SaveOptions.DefaultMsgUnicode);
                         }
 
@@ -166,7 +209,7 @@ namespace DOCXMigrator
                 } // if (iSavingType == 5) //MSG File Type
                 else if (iSavingType == 6) //MailBox File Type
                 {
-                    string strTxtFile = folderPath + "\\" + strFileName + ".pptx";
+                    string strTxtFile = folderPath + Path.DirectorySeparatorChar + strFileName + ".pptx";
                     try
                     {
                         Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
@@ -190,7 +233,7 @@ namespace DOCXMigrator
                         objMapiMessage.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
                         objStreamReader.Close();
 
-                        string strRndFilePath = folderPath + "\\" + num.ToString() + ".rtf";
+                        string strRndFilePath = folderPath + Path.DirectorySeparatorChar + num.ToString() + ".rtf";
                         objMapiMessage.Save(strRndFilePath);
 
                         if (System.IO.File.Exists(strRndFilePath))
@@ -212,7 +255,7 @@ namespace DOCXMigrator
                 } // if (iSavingType == 6) //MailBox File Type
                 else if (iSavingType == 7) //HTML File Type
                 {
-                    string strHTMLSavingPath = folderPath + "\\" + strFileName + ".html";
+                    string strHTMLSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".html";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -220,7 +263,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 8) //Text File Type
                 {
-                    string strTXTSavingPath = folderPath + "\\" + strFileName + ".txt";
+                    string strTXTSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".txt";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -231,7 +274,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 9) //Image-EMF File Type
                 {
-                    string strImageSavingPath = folderPath + "\\" + strFileName + ".emf";
+                    string strImageSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".emf";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -241,7 +284,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 10) //MHT File Type
                 {
-                    string strMHTSavingPath = folderPath + "\\" + strFileName + ".mht";
+                    string strMHTSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".mht";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -249,7 +292,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 11) //HWP File Type
                 {
-                    string strHWPSavingPath = folderPath + "\\" + strFileName + ".hwp";
+                    string strHWPSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".hwp";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -261,7 +304,7 @@ namespace DOCXMigrator
 
                 else if (iSavingType == 12) //Image-JPEG File Type
                 {
-                    string strImageNewSavingPath = folderPath + "\\" + strFileName + ".jpeg";
+                    string strImageNewSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".jpeg";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -271,7 +314,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 13) //Image-GIF File Type
                 {
-                    string strGIFSavingPath = folderPath + "\\" + strFileName + ".gif";
+                    string strGIFSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".gif";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -281,7 +324,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 14) //Image-Bmp File Type
                 {
-                    string strBmpSavingPath = folderPath + "\\" + strFileName + ".bmp";
+                    string strBmpSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".bmp";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -291,7 +334,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 15) //Image-Png File Type
                 {
-                    string strPngSavingPath = folderPath + "\\" + strFileName + ".png";
+                    string strPngSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".png";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -302,7 +345,7 @@ namespace DOCXMigrator
 
                 else if (iSavingType == 16) //Image-Tiff File Type
                 {
-                    string strTiffSavingPath = folderPath + "\\" + strFileName + ".tiff";
+                    string strTiffSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".tiff";
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
@@ -311,7 +354,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 17) //OCR-Doc File Type
                 {
-                    string strDocSavingPath = folderPath + "\\" + strFileName + ".doc";
+                    string strDocSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".doc";
                     if (strDocSavingPath == strTreePath)
                         return;
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
@@ -324,7 +367,7 @@ namespace DOCXMigrator
                 }
                 else if (iSavingType == 18)//OCR-DOCX File Type
                 {
-                    string strDocxSavingPath = folderPath + "\\" + strFileName + ".docx";
+                    string strDocxSavingPath = folderPath + Path.DirectorySeparatorChar + strFileName + ".docx";
                     if (strDocxSavingPath == strTreePath)
                         return;
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
