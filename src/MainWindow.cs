@@ -8,6 +8,7 @@ using Aspose.Pdf.Text;
 using System.Text;
 using Microsoft.Win32;
 using Aspose.Words;
+using Aspose.Email.Storage.Pst;
 
 
 namespace DOCXMigrator
@@ -34,8 +35,7 @@ namespace DOCXMigrator
             int iSavingType = m_SavingType.SelectedIndex;
             string[] strFiles = Directory.GetFiles(m_SourceFolder.Text, "*.pdf", SearchOption.AllDirectories);
             m_Progress.Maximum = strFiles.Length;
-            using (Aspose.Email.Storage.Pst.PersonalStorage objStorage = iSavingType == 6 ? Aspose.Email.Storage.Pst.PersonalStorage.Create(
-                m_DestinationFolder.Text + Path.DirectorySeparatorChar + "MailBox.pst", Aspose.Email.Storage.Pst.FileFormatVersion.Unicode) : null)
+            using (PersonalStorage objStorage = iSavingType == 6 ? PersonalStorage.Create(m_DestinationFolder.Text + Path.DirectorySeparatorChar + "MailBox.pst", FileFormatVersion.Unicode) : null)
             {
                 for (int i = 0; i < strFiles.Length; i++)
                     ReadFolderStructure(i + 1, iSavingType, objStorage == null ? null : objStorage.RootFolder, m_DestinationFolder.Text, strFiles[i], Path.GetDirectoryName(strFiles[i]));

@@ -112,7 +112,7 @@ namespace Aspose.Email.Storage.Pst
             {
                 objFiltered.Add(new MboxFromFilter());
                 objMime.WriteTo(new FormatOptions { NewLineFormat = NewLineFormat.Unix }, objFiltered);
-                objFiltered.Write(new byte[] { (byte)'\n' }, 0, 1);
+                objFiltered.WriteByte((byte)'\n');
                 objFiltered.Flush();
             }
             return objMime.MessageId;
