@@ -89,7 +89,10 @@ namespace DOCXMigrator
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
-                    savePdfDocument.Save(strRTFSavingPath, Aspose.Pdf.SaveFormat.Html);
+                    MemoryStream theStream = new MemoryStream();
+                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                    savWordDocument.Save(strRTFSavingPath, Aspose.Words.SaveFormat.Rtf);
                 }
                 else if (iSavingType == 2) //Excel File Type
                 {
@@ -97,10 +100,7 @@ namespace DOCXMigrator
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
-                    MemoryStream theStream = new MemoryStream();
-                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
-                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
-                    savWordDocument.Save(strExcelSavingPath, Aspose.Words.SaveFormat.Text);
+                    savePdfDocument.Save(strExcelSavingPath, Aspose.Pdf.SaveFormat.Excel);
                 }
                 else if (iSavingType == 3) //PPT File Type
                 {
@@ -126,7 +126,7 @@ namespace DOCXMigrator
                         Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
                         savWordDocument.Save(strTxtFile, Aspose.Words.SaveFormat.Rtf);
                     } // try {
-                    catch (Exception) { } // catch
+                    catch (Exception ex) { MessageBox.Show(this, ex.Message, strTreePath); } // catch
 
                     if (System.IO.File.Exists(strTxtFile))
                     {
@@ -173,7 +173,7 @@ namespace DOCXMigrator
                         Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
                         savWordDocument.Save(strTxtFile, Aspose.Words.SaveFormat.Rtf);
                     } // try {
-                    catch (Exception) { } // catch
+                    catch (Exception ex) { MessageBox.Show(this, ex.Message, strTreePath); } // catch
 
                     if (System.IO.File.Exists(strTxtFile))
                     {
@@ -220,7 +220,7 @@ namespace DOCXMigrator
                         Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
                         savWordDocument.Save(strTxtFile, Aspose.Words.SaveFormat.Rtf);
                     } // try {
-                    catch (Exception) { } // catch
+                    catch (Exception ex) { MessageBox.Show(this, ex.Message, strTreePath); } // catch
 
                     if (System.IO.File.Exists(strTxtFile))
                     {
@@ -259,7 +259,7 @@ namespace DOCXMigrator
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
-                    savePdfDocument.Save(strHTMLSavingPath, Aspose.Pdf.SaveFormat.Xps);
+                    savePdfDocument.Save(strHTMLSavingPath, Aspose.Pdf.SaveFormat.Html);
                 }
                 else if (iSavingType == 8) //Text File Type
                 {
@@ -270,7 +270,7 @@ namespace DOCXMigrator
                     System.IO.MemoryStream theStream = new System.IO.MemoryStream();
                     savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
                     Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
-                    savWordDocument.Save(strTXTSavingPath, Aspose.Words.SaveFormat.Mhtml);
+                    savWordDocument.Save(strTXTSavingPath, Aspose.Words.SaveFormat.Text);
                 }
                 else if (iSavingType == 9) //Image-EMF File Type
                 {
@@ -288,7 +288,10 @@ namespace DOCXMigrator
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
-                    savePdfDocument.Save(strMHTSavingPath, Aspose.Pdf.SaveFormat.Epub);
+                    System.IO.MemoryStream theStream = new System.IO.MemoryStream();
+                    savePdfDocument.Save(theStream, Aspose.Pdf.SaveFormat.DocX);
+                    Aspose.Words.Document savWordDocument = new Aspose.Words.Document(theStream);
+                    savWordDocument.Save(strMHTSavingPath, Aspose.Words.SaveFormat.Mhtml);
                 }
                 else if (iSavingType == 11) //HWP File Type
                 {
@@ -379,8 +382,9 @@ namespace DOCXMigrator
                     savePdfDocument.Save(strDocxSavingPath, Aspose.Pdf.SaveFormat.DocX);
                 }
             } // try
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show(this, ex.Message, strTreePath);
             } // catch System.Exception
         } // ReadFolderStructure()
 

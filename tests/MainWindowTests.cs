@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using MimeKit;
 using Xunit;
@@ -12,17 +14,20 @@ namespace DOCXMigrator.Tests
     {
         private const string TEXT = "Second page of the sample";
         private static readonly string[] NAMES = { "first", "second" };
+        private readonly List<string> m_lstNotices = new List<string>(); // the captions of the message boxes that Convert closed
 
-        // Fills the window's boxes, the source folder holding first.pdf and sub/second.pdf, presses Convert and returns the destination
-        private static string Convert(int iSavingType, bool bWatermark = false, string strEmail = "sender@example.com")
+        // Fills the window's boxes, the source folder holding strSample as first.pdf and sub/second.pdf, presses Convert and returns the destination
+        private string Convert(int iSavingType, bool bWatermark = false, string strEmail = "sender@example.com", string strSample = "sample.pdf")
         {
             string strSource = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), strDestination = strSource + "-out";
             Directory.CreateDirectory(Path.Combine(strSource, "sub"));
             Directory.CreateDirectory(strDestination);
-            File.Copy("sample.pdf", Path.Combine(strSource, "first.pdf"));
-            File.Copy("sample.pdf", Path.Combine(strSource, "sub", "second.pdf"));
+            File.Copy(strSample, Path.Combine(strSource, "first.pdf"));
+            File.Copy(strSample, Path.Combine(strSource, "sub", "second.pdf"));
             using (MainWindow objWindow = new MainWindow())
+            using (Timer objTimer = new Timer { Interval = 100, Enabled = true })
             {
+                objTimer.Tick += (objSender, objArgs) => Application.OpenForms.Cast<Form>().Where(objForm => objForm != objWindow).ToList().ForEach(objBox => { m_lstNotices.Add(objBox.Text); objBox.Close(); });
                 objWindow.Show();
                 objWindow.m_SourceFolder.Text = strSource;
                 objWindow.m_DestinationFolder.Text = strDestination;
@@ -75,13 +80,13 @@ namespace DOCXMigrator.Tests
         }
 
         [Theory]
-        [InlineData(1, "{0}.rtf", "<html", true)]
-        [InlineData(2, "{0}.xls", "First page", true)]
+        [InlineData(1, "{0}.rtf", "{\\rtf1", true)]
+        [InlineData(2, "{0}.xls", "\u00D0\u00CF\u0011\u00E0", true)]
         [InlineData(3, "{0}.pptx", "{\\rtf1", true)]
-        [InlineData(7, "{0}.html", "PK", false)]
-        [InlineData(8, "{0}.txt", "From:", true)]
+        [InlineData(7, "{0}.html", "<html", true)]
+        [InlineData(8, "{0}.txt", "First page", true)]
         [InlineData(9, "{0}_2.emf", "\u0001\0\0\0X\0\0\0", false)]
-        [InlineData(10, "{0}.mht", "PK", true)]
+        [InlineData(10, "{0}.mht", "From:", true)]
         [InlineData(11, "{0}.hwp", "PK", false)]
         [InlineData(12, "{0}_2.jpeg", "\u00FF\u00D8\u00FF", false)]
         [InlineData(13, "{0}_2.gif", "GIF8", false)]
@@ -97,7 +102,6 @@ namespace DOCXMigrator.Tests
             {
                 string strContent = File.ReadAllText(strPath, Encoding.GetEncoding(28591));
                 Assert.StartsWith(strSignature, strContent, StringComparison.Ordinal);
-                Assert.Equal(iSavingType == 10, strContent.IndexOf("mimetypeapplication/epub+zip") == 30); // an EPUB's first entry, stored
                 Assert.Equal(bHoldsText, ReadText(strPath).Contains(TEXT));
             }
             if (iSavingType == 16)
@@ -122,10 +126,13 @@ namespace DOCXMigrator.Tests
             Assert.All(strMails, strMail => Assert.Contains(TEXT, strMail));
         }
 
-        [Fact]
-        public void EmptyEmailBoxWritesNoMail()
+        [Theory]
+        [InlineData(4, "", "sample.pdf", "*.eml")] // no sender
+        [InlineData(5, "sender@example.com", "damaged.pdf", "*.msg")]
+        public void FailedMailIsNotWrittenAndEachPdfIsNamed(int iSavingType, string strEmail, string strSample, string strPattern)
         {
-            Assert.Empty(Directory.GetFiles(Convert(4, false, string.Empty), "*.eml"));
+            Assert.Empty(Directory.GetFiles(Convert(iSavingType, false, strEmail, strSample), strPattern));
+            Assert.Equal(NAMES.Select(strName => strName + ".pdf"), m_lstNotices.Select(Path.GetFileName));
         }
     } // class MainWindowTests
 } // namespace DOCXMigrator.Tests

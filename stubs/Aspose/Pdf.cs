@@ -11,6 +11,7 @@ using System.Text;
 using BitMiracle.LibTiff.Classic;
 using DocumentFormat.OpenXml.Packaging;
 using ICSharpCode.SharpZipLib.Zip;
+using NPOI.HSSF.UserModel;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf.IO;
 using SkiaSharp;
@@ -21,7 +22,7 @@ using static Aspose.Pdf.Markup;
 
 namespace Aspose.Pdf
 {
-    public enum SaveFormat { Pdf, Html, DocX, Doc, Xps, Epub }
+    public enum SaveFormat { Pdf, Html, DocX, Doc, Excel }
 
     public enum HorizontalAlignment { Center }
 
@@ -64,11 +65,6 @@ namespace Aspose.Pdf
                 objStream.Write(ToBytes(), 0, ToBytes().Length);
                 return;
             }
-            if (eFormat == SaveFormat.Xps)
-            {
-                WriteXps(objStream, Pages.m_lstPages.Select(objPage => objPage.Draw(DPI)), DPI);
-                return;
-            }
             List<string[]> lstPages;
             using (PdfDocument objPdf = PdfDocument.Open(ToBytes()))
                 lstPages = objPdf.GetPages().Select(objPage => ContentOrderTextExtractor.GetText(objPage).Split('\n')).ToList();
@@ -77,27 +73,13 @@ namespace Aspose.Pdf
                 byte[] abHtml = Encoding.UTF8.GetBytes(Xhtml("Document", string.Concat(lstPages.Select(Paragraphs))));
                 objStream.Write(abHtml, 0, abHtml.Length);
             }
-            else if (eFormat == SaveFormat.Epub)
+            else if (eFormat == SaveFormat.Excel) // an Excel 97 workbook (NPOI), a row for each line
             {
-                using (ZipOutputStream objZip = new ZipOutputStream(objStream) { IsStreamOwner = false, UseZip64 = UseZip64.Off }) // ZipArchive deflates what it should store
-                {
-                    AddEntry(objZip, "mimetype", "application/epub+zip", CompressionMethod.Stored);
-                    AddEntry(objZip, "META-INF/container.xml", "<container version=\"1.0\" xmlns=\"urn:oasis:names:tc:opendocument:xmlns:container\"><rootfiles>"
-                        + "<rootfile full-path=\"content.opf\" media-type=\"application/oebps-package+xml\"/></rootfiles></container>");
-                    string strManifest = string.Empty, strSpine = string.Empty, strNav = string.Empty;
-                    for (int i = 1; i <= lstPages.Count; i++)
-                    {
-                        AddEntry(objZip, i + ".xhtml", Xhtml("Page " + i, Paragraphs(lstPages[i - 1])));
-                        strManifest += "<item id=\"p" + i + "\" href=\"" + i + ".xhtml\" media-type=\"application/xhtml+xml\"/>";
-                        strSpine += "<itemref idref=\"p" + i + "\"/>";
-                        strNav += "<li><a href=\"" + i + ".xhtml\">Page " + i + "</a></li>";
-                    }
-                    AddEntry(objZip, "nav.xhtml", Xhtml("Contents", "<nav xmlns:epub=\"http://www.idpf.org/2007/ops\" epub:type=\"toc\"><ol>" + strNav + "</ol></nav>"));
-                    AddEntry(objZip, "content.opf", "<package xmlns=\"http://www.idpf.org/2007/opf\" version=\"3.0\" unique-identifier=\"id\"><metadata xmlns:dc=\"http://purl.org/dc/elements/1.1/\">"
-                        + "<dc:identifier id=\"id\">urn:uuid:" + Guid.NewGuid() + "</dc:identifier><dc:title>Document</dc:title><dc:language>en</dc:language><meta property=\"dcterms:modified\">"
-                        + DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ") + "</meta></metadata><manifest><item id=\"nav\" href=\"nav.xhtml\" media-type=\"application/xhtml+xml\" properties=\"nav\"/>"
-                        + strManifest + "</manifest><spine>" + strSpine + "</spine></package>");
-                }
+                HSSFWorkbook objBook = new HSSFWorkbook();
+                NPOI.SS.UserModel.ISheet objSheet = objBook.CreateSheet();
+                foreach (string strLine in lstPages.SelectMany(astrLines => astrLines))
+                    objSheet.CreateRow(objSheet.PhysicalNumberOfRows).CreateCell(0).SetCellValue(strLine);
+                objBook.Write(objStream, true);
             }
             else // DocX, and Doc: no served package writes Word 97's binary form
             {
@@ -213,9 +195,9 @@ namespace Aspose.Pdf
             return string.Concat(lstLines.Select(strLine => "<p>" + WebUtility.HtmlEncode(strLine) + "</p>"));
         }
 
-        internal static void AddEntry(ZipOutputStream objZip, string strName, string strText, CompressionMethod eMethod = CompressionMethod.Deflated)
+        internal static void AddEntry(ZipOutputStream objZip, string strName, string strText)
         {
-            objZip.PutNextEntry(new ZipEntry(strName) { CompressionMethod = eMethod });
+            objZip.PutNextEntry(new ZipEntry(strName));
             byte[] abText = Encoding.UTF8.GetBytes(strText);
             objZip.Write(abText, 0, abText.Length);
         }
