@@ -322,8 +322,8 @@ namespace DOCXMigrator
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
                     Aspose.Pdf.Devices.Resolution resolution = new Aspose.Pdf.Devices.Resolution(300);
-                    Aspose.Pdf.Devices.GifDevice Jpeg = new Aspose.Pdf.Devices.GifDevice(resolution);
-                    ConvertPDFtoImage(Jpeg, "Gif", savePdfDocument, folderPath, strFileName);
+                    Aspose.Pdf.Devices.GifDevice Gif = new Aspose.Pdf.Devices.GifDevice(resolution);
+                    ConvertPDFtoImage(Gif, "Gif", savePdfDocument, folderPath, strFileName);
                 }
                 else if (iSavingType == 14) //Image-Bmp File Type
                 {
@@ -352,8 +352,8 @@ namespace DOCXMigrator
                     Aspose.Pdf.Document savePdfDocument = new Aspose.Pdf.Document(strTreePath);
                     if (m_IsWatermarkEnabled)
                         WatermarkingPDF(savePdfDocument, "Watermark Text");
-                    Aspose.Pdf.Devices.TiffDevice Jpeg = new Aspose.Pdf.Devices.TiffDevice();
-                    Jpeg.Process(savePdfDocument, strTiffSavingPath);
+                    Aspose.Pdf.Devices.TiffDevice Tiff = new Aspose.Pdf.Devices.TiffDevice();
+                    Tiff.Process(savePdfDocument, strTiffSavingPath);
                 }
                 else if (iSavingType == 17) //OCR-Doc File Type
                 {
@@ -388,7 +388,7 @@ namespace DOCXMigrator
             } // catch System.Exception
         } // ReadFolderStructure()
 
-        private static void WatermarkingPDF(Aspose.Pdf.Document doc1, string Watermark)
+        private static void WatermarkingPDF(Aspose.Pdf.Document doc, string Watermark)
         {
             Aspose.Pdf.WatermarkArtifact objWatermark = new Aspose.Pdf.WatermarkArtifact();
             objWatermark.SetTextAndState(Watermark, new Aspose.Pdf.Text.TextState { FontSize = 50, ForegroundColor = Aspose.Pdf.Color.Blue, Font = Aspose.Pdf.Text.FontRepository.FindFont("Helvetica") });
@@ -397,11 +397,11 @@ namespace DOCXMigrator
             objWatermark.Rotation = 40;
             objWatermark.Opacity = 0.5;
             objWatermark.IsBackground = true;
-            for (int i = 1; i <= doc1.Pages.Count; i++)
+            for (int i = 1; i <= doc.Pages.Count; i++)
             {
                 try
                 {
-                    doc1.Pages[i].Artifacts.Add(objWatermark);
+                    doc.Pages[i].Artifacts.Add(objWatermark);
                 }
                 catch (Exception ex) { }
             }
