@@ -242,7 +242,7 @@ namespace DOCXMigrator
                             objMessage.Date = System.DateTime.Now;
                             objMessage.From = m_Email.Text;
                             Aspose.Email.Mapi.MapiMessage objMapiMessageNew = Aspose.Email.Mapi.MapiMessage.FromMailMessage(objMessage);
-                            string strMessageAdded = folderInfo_Write.AddMessage(objMapiMessageNew);
+                            folderInfo_Write.AddMessage(objMapiMessageNew);
                         }
 
                         try
